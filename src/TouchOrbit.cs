@@ -33,8 +33,8 @@ public class TouchOrbit : MonoBehaviour {
         // has been saved.
         scoreText.transform.Find("Wynik").GetComponent<Text>().text = "Your best score : " + PlayerPrefs.GetInt(highScoreKey, 0);
 
-        colorKey = PlayerPrefs.GetInt("colorKey", 0);
-        weaponKey = PlayerPrefs.GetInt("weaponKey", 0);
+        colorKey = PlayerPrefs.GetInt("carColor", 0);
+        weaponKey = PlayerPrefs.GetInt("carWeapon", 0);
 
     }
 

@@ -62,7 +62,7 @@ public class levelMain : MonoBehaviour {
 		defaultPosition = gCar.transform.position;
 		Material[] mats = CarExterior.GetComponent<Renderer>().sharedMaterials;
 		// The saved colour index picks from currentColor; an index outside 0..5 would throw here.
-		mats[0].color = currentColor[PlayerPrefs.GetInt("colorKey", 0)];
+		mats[0].color = currentColor[PlayerPrefs.GetInt("carColor", 0)];
 		// sharedMaterials returns a copy of the array, so it must be assigned back for the colour
 		// to apply. Editing the shared material also changes every renderer that uses it.
 		CarExterior.GetComponent<Renderer>().sharedMaterials = mats;
