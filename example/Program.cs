@@ -37,27 +37,27 @@ public static class Program {
 		}
 		float[] n = new float[words.Length - 1];
 		bool numbers = Enumerable.Range(0, n.Length).All(i => float.TryParse(words[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out n[i]));
+		if (!numbers && words[0] != "click") {
+			return false;
+		}
 		bool garage = Application.loadedLevel == 0;
 		switch (words[0] + " " + n.Length) {
 		case "tap 2":
-			if (!numbers) return false;
 			Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(n[0], n[1]) } };
 			Engine.Frame(0.1f);
 			Input.touches = new Touch[0];
 			return true;
 		case "mouse 2":
-			if (!numbers) return false;
 			Input.mousePosition = new Vector3(n[0], n[1], 0);
 			Engine.Frame(0.1f);
 			return true;
 		case "wait 1":
-			if (!numbers) return false;
 			for (int i = 0; i < Math.Round(n[0] * 10); i++) {
 				Engine.Frame(0.1f);
 			}
 			return true;
 		case "slider 1":
-			if (!numbers || !garage) return false;
+			if (!garage) return false;
 			Scenes.slider.UpdateLabel(n[0]);
 			return true;
 		case "click 1":
@@ -66,7 +66,7 @@ public static class Program {
 			Engine.Serve();
 			return true;
 		case "drive 3":
-			if (!numbers || garage) return false;
+			if (garage) return false;
 			Scenes.level.gCar.transform.position = new Vector3(n[0], n[1], n[2]);
 			return true;
 		}

@@ -15,7 +15,7 @@ public class GarageTests {
 		Program.Boot();
 	}
 
-	static void Play(params string[] commands) {
+	public static void Play(params string[] commands) {
 		foreach (string command in commands) {
 			Assert.True(Program.Run(command), command);
 		}

@@ -13,21 +13,15 @@ public class LevelTests {
 
 	static levelMain Level(params string[] commands) {
 		GarageTests.Boot();
-		Play("click GoToGame");
-		Play(commands);
+		GarageTests.Play("click GoToGame");
+		GarageTests.Play(commands);
 		return Scenes.level;
-	}
-
-	static void Play(params string[] commands) {
-		foreach (string command in commands) {
-			Assert.True(Program.Run(command), command);
-		}
 	}
 
 	static string Sounds(params string[] commands) {
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
-		Play(commands);
+		GarageTests.Play(commands);
 		return output.ToString();
 	}
 
@@ -46,7 +40,7 @@ public class LevelTests {
 	[Fact]
 	public void LevelStartPaintsTheCarAndOpensPausedWithTheMenu() {
 		GarageTests.Boot();
-		Play("click ChangeColor", "click GoToGame");
+		GarageTests.Play("click ChangeColor", "click GoToGame");
 		levelMain level = Scenes.level;
 		Assert.Equal(new Color(1, 0, 0, 1), level.CarExterior.GetComponent<Renderer>().sharedMaterials[0].color);
 		Assert.Equal(0, Time.timeScale);
@@ -94,7 +88,7 @@ public class LevelTests {
 		foreach (Transform item in level.Ladunek.transform) {
 			item.gameObject.tag = "Untagged";
 		}
-		Play(sonar);
+		GarageTests.Play(sonar);
 		Assert.Null(level.closestTarget);
 	}
 
@@ -108,7 +102,7 @@ public class LevelTests {
 	[Fact]
 	public void ClearedCargoShowsTheEndScreenAndSavesABeatenHighScore() {
 		levelMain level = Level(play);
-		Play(allAmmo);
+		GarageTests.Play(allAmmo);
 		AssertEndScreen(level, "3");
 		Assert.Equal(3, PlayerPrefs.GetInt("HighScore"));
 	}
@@ -117,7 +111,7 @@ public class LevelTests {
 	public void HighScoreIsKeptWhenNotBeaten() {
 		Level(play);
 		PlayerPrefs.SetInt("HighScore", 5);
-		Play(allAmmo);
+		GarageTests.Play(allAmmo);
 		Assert.Equal(5, PlayerPrefs.GetInt("HighScore"));
 	}
 
@@ -127,21 +121,21 @@ public class LevelTests {
 		Assert.DoesNotContain("endSound", Sounds("wait 285"));
 		Assert.Contains("endSound", Sounds("wait 2"));
 		Assert.False(level.replay_off.enabled);
-		Play("wait 14");
+		GarageTests.Play("wait 14");
 		AssertEndScreen(level, "0");
 	}
 
 	[Fact]
 	public void ReplayAndReplayOffReloadTheLevel() {
 		levelMain first = Level(play, ammo, pause);
-		Play(replay);
+		GarageTests.Play(replay);
 		Assert.NotSame(first, Scenes.level);
 		Assert.Equal(3, Scenes.level.Ladunek.transform.GetChildCount());
 		Assert.Equal("0", Scenes.level.Score.name);
 		levelMain second = Scenes.level;
-		Play(play);
-		Play(allAmmo);
-		Play(replayOff);
+		GarageTests.Play(play);
+		GarageTests.Play(allAmmo);
+		GarageTests.Play(replayOff);
 		Assert.NotSame(second, Scenes.level);
 	}
 
@@ -149,9 +143,9 @@ public class LevelTests {
 	public void QualityButtonsSwitchThePresets() {
 		levelMain level = Level(high);
 		AssertQuality(level, level.low1, level.medium1, level.high2, true, 1, QualityLevel.Beautiful);
-		Play(medium);
+		GarageTests.Play(medium);
 		AssertQuality(level, level.low1, level.medium2, level.high1, false, 3, QualityLevel.Good);
-		Play(low);
+		GarageTests.Play(low);
 		AssertQuality(level, level.low2, level.medium1, level.high1, false, 6, QualityLevel.Fastest);
 	}
 
@@ -185,9 +179,9 @@ public class LevelTests {
 	public void HiddenReplayOffAndQualityButtonsIgnoreTaps() {
 		levelMain level = Level(high, replayOff);
 		Assert.Same(level, Scenes.level);
-		Play(play);
-		Play(allAmmo);
-		Play(low);
+		GarageTests.Play(play);
+		GarageTests.Play(allAmmo);
+		GarageTests.Play(low);
 		Assert.Equal(QualityLevel.Good, QualitySettings.currentLevel);
 	}
 }
