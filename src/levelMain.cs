@@ -79,7 +79,7 @@ public class levelMain : MonoBehaviour {
 		ScoreText.enabled = false;
 		// Font scales with width from a 1920 px reference, e.g. 1280 px wide gives round(73.3) =
 		// 73.
-		ScoreText.fontSize = (int)Mathf.Round(Screen.width*110/1920);
+		ScoreText.fontSize = (int)Mathf.Round(Screen.width*110/1920f);
 		//iPhone, screen resolution dependent
 		float minDimension = Screen.width * 0.15f;
 		float minDimension2 = Screen.width * 0.1f;

@@ -50,6 +50,10 @@ public class LevelTests {
 		Assert.Equal(0.83f, level.gUpR.transform.position.x, 4);
 		Assert.Equal(0.73f, level.gUpL.transform.position.y, 4);
 		Assert.Equal(73, level.ScoreText.fontSize);
+		GarageTests.Boot();
+		Screen.width = 2560;
+		GarageTests.Play("click GoToGame");
+		Assert.Equal(147, Scenes.level.ScoreText.fontSize);
 	}
 
 	[Fact]
