@@ -96,8 +96,8 @@ public class levelMain : MonoBehaviour {
 		Vector3 posDownR = gDownR.GetComponent<GUITexture>().transform.position;
 		Vector3 posDownL = gDownL.GetComponent<GUITexture>().transform.position;
 		Vector3 posPause = gUpL.GetComponent<GUITexture>().transform.position;
-		Vector3 posUpL = gUpR.GetComponent<GUITexture>().transform.position;
-		Vector3 posResetPosition = pauseT.GetComponent<GUITexture>().transform.position;
+		Vector3 posUpR = gUpR.GetComponent<GUITexture>().transform.position;
+		Vector3 posPauseT = pauseT.GetComponent<GUITexture>().transform.position;
 		Vector3 posResetT = resetT.GetComponent<GUITexture>().transform.position;
 		Vector3 posRadarT = radarT.GetComponent<GUITexture>().transform.position;
 		
@@ -120,8 +120,8 @@ public class levelMain : MonoBehaviour {
 		Vector3 posLeftDown = leftdown.GetComponent<GUITexture>().transform.position;
 		Vector3 posLowOff = lowoff.GetComponent<GUITexture>().transform.position;
 		Vector3 posMediumOff = mediumoff.GetComponent<GUITexture>().transform.position;
-		Vector3 posReplay = play.GetComponent<GUITexture>().transform.position;
-		Vector3 posReplayOff = replay.GetComponent<GUITexture>().transform.position;
+		Vector3 posPlay = play.GetComponent<GUITexture>().transform.position;
+		Vector3 posReplay = replay.GetComponent<GUITexture>().transform.position;
 		Vector3 posRightDown = rightdown.GetComponent<GUITexture>().transform.position;
 		
 		// Positions are in viewport units (0..1), so the pixel width is divided by Screen.width.
@@ -135,10 +135,10 @@ public class levelMain : MonoBehaviour {
 		posPause.y = 0.73f;
 		posPause.x = 0.035f;
 		
-		posUpL.y = 0.73f;
-		posUpL.x =  1.0f-(gUpR.GetComponent<GUITexture> ().pixelInset.width / Screen.width)-0.02f;
-		posResetPosition.x = 0.035f;
-		posResetPosition.y = 0.58f;
+		posUpR.y = 0.73f;
+		posUpR.x =  1.0f-(gUpR.GetComponent<GUITexture> ().pixelInset.width / Screen.width)-0.02f;
+		posPauseT.x = 0.035f;
+		posPauseT.y = 0.58f;
 		
 		posResetT.x = 0.78f;
 		posResetT.y = 0.58f;
@@ -155,11 +155,11 @@ public class levelMain : MonoBehaviour {
 		posHighOff.x = 0.57f;
 		posHighOff.y = 0.3f;
 		
-		posReplay.x = 0.32f;
-		posReplay.y = 0.55f;
+		posPlay.x = 0.32f;
+		posPlay.y = 0.55f;
 		
-		posReplayOff.x = 0.52f;
-		posReplayOff.y = 0.55f;
+		posReplay.x = 0.52f;
+		posReplay.y = 0.55f;
 		
 		posRightDown.x = 0.7f;
 		posRightDown.y = 0.16f;
@@ -170,16 +170,16 @@ public class levelMain : MonoBehaviour {
 		gDownR.GetComponent<GUITexture> ().transform.position = posDownR;
 		gDownL.GetComponent<GUITexture> ().transform.position = posDownL;
 	 	gUpL.GetComponent<GUITexture> ().transform.position = posPause;
-		gUpR.GetComponent<GUITexture> ().transform.position = posUpL;
-		pauseT.GetComponent<GUITexture> ().transform.position = posResetPosition;
+		gUpR.GetComponent<GUITexture> ().transform.position = posUpR;
+		pauseT.GetComponent<GUITexture> ().transform.position = posPauseT;
 		resetT.GetComponent<GUITexture> ().transform.position = posResetT;
 		radarT.GetComponent<GUITexture> ().transform.position = posRadarT;
 		highoff.GetComponent<GUITexture> ().transform.position = posHighOff;
 		leftdown.GetComponent<GUITexture> ().transform.position = posLeftDown;
 		lowoff.GetComponent<GUITexture> ().transform.position = posLowOff;
 		mediumoff.GetComponent<GUITexture> ().transform.position = posMediumOff;
-		play.GetComponent<GUITexture> ().transform.position = posReplay;
-		replay.GetComponent<GUITexture> ().transform.position = posReplayOff;
+		play.GetComponent<GUITexture> ().transform.position = posPlay;
+		replay.GetComponent<GUITexture> ().transform.position = posReplay;
 		rightdown.GetComponent<GUITexture> ().transform.position = posRightDown;
 		// replay_off shares the medium button's spot; it stays hidden until endGame shows it.
 		replay_off.GetComponent<GUITexture> ().transform.position = posMediumOff;
