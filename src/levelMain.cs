@@ -243,7 +243,6 @@ public class levelMain : MonoBehaviour {
 					
 				}
 				
-				// This tests pause, while the button placed at the pause spot is pauseT.
 				if((pause.HitTest(Input.touches[0].position)))
 				{
 					((MonoBehaviour)Camera.main.GetComponent("GrayscaleEffect")).enabled = true;
