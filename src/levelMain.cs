@@ -47,7 +47,7 @@ public class levelMain : MonoBehaviour {
 	new Color(1, 1, 0, 1),
 	new Color(0, 0, 0, 1)
 	}; 
-	Transform explosionInstance;
+	Transform localizerInstance;
 	public AudioClip endSound;
 	public packagepicker_epka packagepicker_epkaT;
 	public AudioClip sonarSound;
@@ -390,9 +390,9 @@ public class levelMain : MonoBehaviour {
 											// One marker is cloned at each remaining cargo child.
 											// The clone is activated because the localizer
 											// template may be inactive.
-											explosionInstance = Instantiate(localizer, Amunicja.gameObject.transform.position, Quaternion.identity);
-											explosionInstance.transform.position = Amunicja.gameObject.transform.position;
-											explosionInstance.gameObject.SetActive(true);
+											localizerInstance = Instantiate(localizer, Amunicja.gameObject.transform.position, Quaternion.identity);
+											localizerInstance.transform.position = Amunicja.gameObject.transform.position;
+											localizerInstance.gameObject.SetActive(true);
 					  }
 					  
 					 closestTarget = FindClosestEnemy();
@@ -408,10 +408,10 @@ public class levelMain : MonoBehaviour {
         gos = GameObject.FindGameObjectsWithTag("Targets");
         GameObject closest = null;
         float distance = Mathf.Infinity;
-        Vector3 TempDistance = CarExterior.transform.position;
+        Vector3 carPosition = CarExterior.transform.position;
 		
         foreach (GameObject go in gos) {
-            Vector3 diff = go.transform.position - TempDistance;
+            Vector3 diff = go.transform.position - carPosition;
             // Squared distance orders the targets the same way as real distance without a square
             // root.
             float curDistance = diff.sqrMagnitude;
