@@ -26,9 +26,6 @@ public class TouchOrbit : MonoBehaviour {
 
     void Start() {
 
-        int sColorKey = PlayerPrefs.GetInt("carColor", 0);
-        int sWeaponKey = PlayerPrefs.GetInt("carWeapon", 0);
-
         // Shows the best score stored under highScoreKey in the child named "Wynik", or 0 if none
         // has been saved.
         scoreText.transform.Find("Wynik").GetComponent<Text>().text = "Your best score : " + PlayerPrefs.GetInt(highScoreKey, 0);
